@@ -1,3 +1,4 @@
+using System;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
@@ -53,7 +54,11 @@ namespace MemorySizeCounter
                 float max;
                 float min;
 
-                float mySizeAndTotal = GetProcessSizeInMB(p);
+                float mySizeAndTotal;
+                // A copy that exits after the count takes its counter instance with it; when none
+                // is left, nothing is appended.
+                try { mySizeAndTotal = GetProcessSizeInMB(p); }
+                catch (InvalidOperationException) { return; }
                 total += mySizeAndTotal;
                 sb.AppendLine(mySizeAndTotal + "MB");
 
@@ -65,7 +70,10 @@ namespace MemorySizeCounter
                     // Copies after the first are addressed by counter instance names "name#1",
                     // "name#2" and so on, so the loop starts at 1; the first copy uses the bare
                     // name.
-                    mySizeAndTotal = GetProcessSizeInMB(p + "#" + i.ToString());
+                    // When a copy has exited since the count, the instances are renumbered and the
+                    // last one is gone, so only the copies read so far are counted.
+                    try { mySizeAndTotal = GetProcessSizeInMB(p + "#" + i.ToString()); }
+                    catch (InvalidOperationException) { length = i; break; }
                     total += mySizeAndTotal;
 
                     // The else branch only updates the minimum when the value is not a new
@@ -112,12 +120,12 @@ namespace MemorySizeCounter
 
         private float GetProcessSizeInMB(string p)
         {
-            PerformanceCounter pc = new PerformanceCounter("Process", "Working Set - Private", p);
-
-
-
-            // NextValue converts bytes to megabytes, e.g. 52428800 / 1024 / 1024 = 50.
-            string privateMB = (pc.NextValue() / 1024 / 1024).ToString();
+            string privateMB;
+            using (PerformanceCounter pc = new PerformanceCounter("Process", "Working Set - Private", p))
+            {
+                // NextValue converts bytes to megabytes, e.g. 52428800 / 1024 / 1024 = 50.
+                privateMB = (pc.NextValue() / 1024 / 1024).ToString();
+            }
 
             // Cuts everything from the first comma on, so under a culture that uses a comma as the
             // decimal separator "50,75" becomes "50". A point separator is left in place.

@@ -54,16 +54,16 @@ namespace MemorySizeCounter
                 float max;
                 float min;
 
-                float mySizeAndTotal;
+                float sizeInMB;
                 // A copy that exits after the count takes its counter instance with it; when none
                 // is left, nothing is appended.
-                try { mySizeAndTotal = GetProcessSizeInMB(p); }
+                try { sizeInMB = GetProcessSizeInMB(p); }
                 catch (InvalidOperationException) { return; }
-                total += mySizeAndTotal;
-                sb.AppendLine(mySizeAndTotal + "MB");
+                total += sizeInMB;
+                sb.AppendLine(sizeInMB + "MB");
 
-                max = mySizeAndTotal;
-                min = mySizeAndTotal;
+                max = sizeInMB;
+                min = sizeInMB;
 
                 for (int i = 1; i < length; i++)
                 {
@@ -72,22 +72,22 @@ namespace MemorySizeCounter
                     // name.
                     // When a copy has exited since the count, the instances are renumbered and the
                     // last one is gone, so only the copies read so far are counted.
-                    try { mySizeAndTotal = GetProcessSizeInMB(p + "#" + i.ToString()); }
+                    try { sizeInMB = GetProcessSizeInMB(p + "#" + i.ToString()); }
                     catch (InvalidOperationException) { length = i; break; }
-                    total += mySizeAndTotal;
+                    total += sizeInMB;
 
                     // The else branch only updates the minimum when the value is not a new
                     // maximum. Both start from the first copy, so a value cannot be both.
-                    if (mySizeAndTotal > max)
+                    if (sizeInMB > max)
                     {
-                        max = mySizeAndTotal;
+                        max = sizeInMB;
                     }
                     else
                     {
-                        if (mySizeAndTotal < min)
-                            min = mySizeAndTotal;
+                        if (sizeInMB < min)
+                            min = sizeInMB;
                     }
-                    sb.AppendLine(mySizeAndTotal + "MB");
+                    sb.AppendLine(sizeInMB + "MB");
                 }
 
                 sb.AppendLine("Total memory occupied by the process " + p + ".exe: " + total.ToString() + "MB");

@@ -41,14 +41,14 @@ namespace MemorySizeCounter
         /// appends the sizes, the total and, for more than one copy, the largest, smallest and
         /// average. When no copy is running, nothing is appended.
         /// </summary>
-        private void AddProcessOfName(string p)
+        private void AddProcessOfName(string processName)
         {
             StringBuilder sb = new StringBuilder();
 
-            int length = Process.GetProcessesByName(p).Length;
+            int length = Process.GetProcessesByName(processName).Length;
             if (length != 0)
             {
-                sb.AppendLine(p + ".exe");
+                sb.AppendLine(processName + ".exe");
 
                 float total = 0;
                 float max;
@@ -57,7 +57,7 @@ namespace MemorySizeCounter
                 float sizeInMB;
                 // A copy that exits after the count takes its counter instance with it; when none
                 // is left, nothing is appended.
-                try { sizeInMB = GetProcessSizeInMB(p); }
+                try { sizeInMB = GetProcessSizeInMB(processName); }
                 catch (InvalidOperationException) { return; }
                 total += sizeInMB;
                 sb.AppendLine(sizeInMB + "MB");
@@ -72,7 +72,7 @@ namespace MemorySizeCounter
                     // name.
                     // When a copy has exited since the count, the instances are renumbered and the
                     // last one is gone, so only the copies read so far are counted.
-                    try { sizeInMB = GetProcessSizeInMB(p + "#" + i.ToString()); }
+                    try { sizeInMB = GetProcessSizeInMB(processName + "#" + i.ToString()); }
                     catch (InvalidOperationException) { length = i; break; }
                     total += sizeInMB;
 
@@ -90,20 +90,20 @@ namespace MemorySizeCounter
                     sb.AppendLine(sizeInMB + "MB");
                 }
 
-                sb.AppendLine("Total memory occupied by the process " + p + ".exe: " + total.ToString() + "MB");
+                sb.AppendLine("Total memory occupied by the process " + processName + ".exe: " + total.ToString() + "MB");
 
                 if (length != 1)
                 {
                     sb.AppendLine("The process has " + length + " instances");
                     
 
-                    sb.AppendLine("The largest process " + p + ".exe has: " + max.ToString() + "MB");
-                    sb.AppendLine("One process " + p + ".exe has an average of: " + (total / length).ToString() + "MB");
-                    sb.AppendLine("The smallest process " + p + ".exe has: " + min.ToString() + "MB");
+                    sb.AppendLine("The largest process " + processName + ".exe has: " + max.ToString() + "MB");
+                    sb.AppendLine("One process " + processName + ".exe has an average of: " + (total / length).ToString() + "MB");
+                    sb.AppendLine("The smallest process " + processName + ".exe has: " + min.ToString() + "MB");
                 }
                 else
                 {
-                    sb.AppendLine("Process " + p + ".exe has only one process can not be calculated largest, smallest and average size");
+                    sb.AppendLine("Process " + processName + ".exe has only one process can not be calculated largest, smallest and average size");
                 }
 
                 sb.AppendLine();
@@ -118,10 +118,10 @@ namespace MemorySizeCounter
             Clipboard.SetText(txtOutput.Text.Trim());
         }
 
-        private float GetProcessSizeInMB(string p)
+        private float GetProcessSizeInMB(string instanceName)
         {
             string privateMB;
-            using (PerformanceCounter pc = new PerformanceCounter("Process", "Working Set - Private", p))
+            using (PerformanceCounter pc = new PerformanceCounter("Process", "Working Set - Private", instanceName))
             {
                 // NextValue converts bytes to megabytes, e.g. 52428800 / 1024 / 1024 = 50.
                 privateMB = (pc.NextValue() / 1024 / 1024).ToString();

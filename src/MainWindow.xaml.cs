@@ -129,8 +129,8 @@ namespace MemorySizeCounter
 
             // Cuts everything from the first comma on, so under a culture that uses a comma as the
             // decimal separator "50,75" becomes "50". A point separator is left in place.
-            int firstMatchIndexOfCommaAfterDigit = privateMB.IndexOf(",");
-            if (firstMatchIndexOfCommaAfterDigit != -1) privateMB = privateMB.Substring(0, firstMatchIndexOfCommaAfterDigit);
+            int commaIndex = privateMB.IndexOf(",");
+            if (commaIndex != -1) privateMB = privateMB.Substring(0, commaIndex);
 
             return float.Parse(privateMB);
         }

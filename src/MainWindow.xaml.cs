@@ -123,7 +123,8 @@ namespace MemorySizeCounter
             string privateMB;
             using (PerformanceCounter pc = new PerformanceCounter("Process", "Working Set - Private", instanceName))
             {
-                // NextValue converts bytes to megabytes, e.g. 52428800 / 1024 / 1024 = 50.
+                // NextValue reads bytes; dividing twice by 1024 gives megabytes, e.g.
+                // 52428800 / 1024 / 1024 = 50.
                 privateMB = (pc.NextValue() / 1024 / 1024).ToString();
             }
 
